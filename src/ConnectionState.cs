@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ConnectionState : MonoBehaviour {
+
+	void Start () {
+        // Bound by name, so the handler must stay named onDisconnected.
+        KBEngine.Event.registerOut("onDisconnected", this, "onDisconnected");
+    }
+
+    public void onDisconnected()
+    {
+
+    }
+}

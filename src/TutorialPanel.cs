@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TutorialPanel : MonoBehaviour
+{
+    public GameObject tutorial;
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+}
