@@ -160,10 +160,10 @@ public class Arms : MonoBehaviour
     protected virtual void MoveLerp(Vector3 forward)
     {
         // Move, record the target, then restore: the transform stays at the last frame's position,
-        // and InterpolationUpdate moves it toward nextPosition.
+        // and InterpolationUpdate moves it toward nextPosition. The step is already in world space.
         currentPosition = this.transform.position;
 
-        transform.Translate(forward);
+        transform.Translate(forward, Space.World);
 
         // Rounded through 3-decimal strings so every client holds the same target position.
         // Parsing depends on the current culture's decimal separator.
@@ -192,7 +192,7 @@ public class Arms : MonoBehaviour
     protected void Attack_Effect(Transform tran, AttackEffect effect, float continued)
     {
         // effect none falls back to a plain damage hit, without a duration.
-        if (effect == AttackEffect.none)
+        if (effect == AttackEffect.None)
         {
             Attack_Effect(tran);
             return;

@@ -99,6 +99,15 @@ public class LockStepManager : MonoBehaviour
 
         HeroSelect.instance.Close();
 
+        // Offline there is no opponent to pick: its legion from AccountInfo takes slots 0 to 4.
+        if (!isNetwork)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                OnHeroSelect(AccountInfo.ids[1], i, (int)AccountInfo.enemyLegion["n" + i]);
+            }
+        }
+
         enabled = true;
         initialized = true;
     }
