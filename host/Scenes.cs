@@ -251,7 +251,7 @@ public static class Scenes
             for (int i = 0; i < 5; i++)
             {
                 Transform point = Kit.Obj(i.ToString(), root).transform;
-                point.position = new Vector3(-16 + i * 8, 0, team == "RedTeam" ? -25 : 25);
+                point.position = new Vector3(-30 + i * 15, 0, team == "RedTeam" ? -25 : 25);
                 point.rotation = Quaternion.Euler(0, team == "RedTeam" ? 0 : 180, 0);
             }
         }
