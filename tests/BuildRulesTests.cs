@@ -73,7 +73,8 @@ public class BuildRulesTests
         Training(5, 5, 5, 5, 5);
         Transform gunner = GameManager.heroDic[LocalController.team][2];
         Vector3 muzzle = gunner.Find("Muzzle").position;
-        Run("drag " + gunner.position.x + " " + gunner.position.z + " " + gunner.position.x + " 14");
+        Transform enemy = Battle.Theirs[0];
+        Run("drag " + gunner.position.x + " " + gunner.position.z + " " + enemy.position.x + " " + (enemy.position.z - 10));
         shells shell = null;
         for (int i = 0; i < 100 && shell == null; i++)
         {
