@@ -246,7 +246,7 @@ public class MainPanelController : MonoBehaviour
     /// <summary>
     /// 进入训练场
     /// </summary>
-    void LoadTraining()
+    public void LoadTraining()
     {
 
         // Training uses the local player id and -1 as the opponent, so there is no real enemy
