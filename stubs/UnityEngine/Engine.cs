@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public static bool quitRequested { get; internal set; }
 
-        public static int frameCount { get; private set; }
-
         // ---------------- host interface ----------------
 
         public static void RegisterScene(string name, Action builder) => sceneBuilders[name] = builder;
@@ -102,7 +100,6 @@ namespace UnityEngine
         /// <summary>One frame of Time.deltaTime.</summary>
         public static void Frame()
         {
-            frameCount++;
             Time.time += Time.deltaTime;
             Input.NextFrame();
             while (mainThreadQueue.Count > 0) Guard(mainThreadQueue.Dequeue());

@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, null);
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => Engine.Instantiate(original, parent, instantiateInWorldSpace, null);
-
         /// <summary>Destroyed at the end of the frame, or after t seconds of game time.</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
 
@@ -107,8 +105,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-
         /// <summary>The stand-in searches inactive children too.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -121,8 +117,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -174,13 +168,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public bool CompareTag(string t) => gameObject.tag == t;
     }
 
     public enum Space { World, Self }
@@ -240,10 +230,6 @@ namespace UnityEngine
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
-        public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
-
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -259,11 +245,7 @@ namespace UnityEngine
             position += relativeTo == Space.Self ? rotation * translation : translation;
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 
@@ -348,8 +330,6 @@ namespace UnityEngine
             Engine.Step(this, c);
             return c;
         }
-
-        public void StopAllCoroutines() => coroutines.Clear();
 
         /// <summary>Calls the named method after time seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.ScheduleInvoke(this, methodName, time);

@@ -34,7 +34,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         Material ownMaterial;
 
         public RectTransform rectTransform => transform as RectTransform;
@@ -143,7 +142,7 @@ namespace UnityEngine.EventSystems
             foreach (GameObject go in Engine.SceneObjects().Reverse())
             {
                 UI.Graphic g = go.GetComponent<UI.Graphic>();
-                if (g == null || !g.raycastTarget || !go.activeInHierarchy || !(go.transform is RectTransform rect)) continue;
+                if (g == null || !go.activeInHierarchy || !(go.transform is RectTransform rect)) continue;
                 rect.GetWorldCorners(corners);
                 Vector2 p = eventData.position;
                 if (p.x >= corners[0].x && p.x <= corners[2].x && p.y >= corners[0].y && p.y <= corners[2].y)
