@@ -77,16 +77,13 @@ public class BuyGem : MonoBehaviour, IStoreListener
         aliCurrentActivity = new AndroidJavaClass(aliClassName).CallStatic<AndroidJavaObject>("GetInstance", new object[] { this.gameObject.name });
         wxCurrentActivity = new AndroidJavaClass(wxClassName).CallStatic<AndroidJavaObject>("GetInstance", new object[] { this.gameObject.name });
 
-        // 内购初始化 once, with one product per gem pack.
-        if (m_StoreController == null)
+        // 内购初始化 once per shop, which is the store's listener, with one product per gem pack.
+        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        for (int i = 0; i < payInfos.Count; i++)
         {
-            ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-            for (int i = 0; i < payInfos.Count; i++)
-            {
-                builder.AddProduct("gem_" + i, ProductType.Consumable);
-            }
-            UnityPurchasing.Initialize(this, builder);
+            builder.AddProduct("gem_" + i, ProductType.Consumable);
         }
+        UnityPurchasing.Initialize(this, builder);
     }
 
     /// <summary>
