@@ -116,4 +116,23 @@ public class AccountTests
         Assert.Equal(device, AccountInfo.name);
         NoErrors();
     }
+
+    [Fact]
+    public void SentCodeCountdownRunsOutsideThePanelsForSixtySeconds()
+    {
+        Lobby();
+        OpenSetUp("BindPhone");
+        SendCode("BindPhonePanel", NewPhone(), false);
+        Run("wait 10");
+        Assert.InRange(int.Parse(Text("Canvas/BindPhonePanel/SendCode")), 49, 50);
+        Assert.False(Get<Button>("Canvas/BindPhonePanel/SendCode").interactable);
+        Run("click Canvas/BindPhonePanel/Close", "wait 20", "click Canvas/SetUpPanel/BindPhone", "click Canvas/SetUpPanel/SwitchAccount", "wait 0.1");
+        Assert.InRange(int.Parse(Text("Canvas/BindPhonePanel/SendCode")), 29, 30);
+        Assert.InRange(int.Parse(Text("Canvas/SwitchAccountPanel/SendCode")), 29, 30);
+        Assert.False(Get<Button>("Canvas/SwitchAccountPanel/SendCode").interactable);
+        Run("wait 30");
+        Assert.Equal("验证", Text("Canvas/BindPhonePanel/SendCode"));
+        Assert.True(Get<Button>("Canvas/BindPhonePanel/SendCode").interactable);
+        Assert.True(Get<Button>("Canvas/SwitchAccountPanel/SendCode").interactable);
+    }
 }
