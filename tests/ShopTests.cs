@@ -83,4 +83,21 @@ public class ShopTests
         }
         NoErrors();
     }
+
+    [Fact(Skip = "waiting for fix: BuyGem keeps the static store controller, whose listener is the first, destroyed shop")]
+    public void PaidAppStorePurchaseWorksAfterTheLobbyIsLoadedAgain()
+    {
+        OpenShop();
+        Run("disconnect", "wait 0.1", "click Canvas/MainPanel/Disconnected/Reconnected", "wait 3", "click Canvas/MainPanel/Gem", "wait 0.1");
+        UnityPurchasing.paid = true;
+        try
+        {
+            Run("click Canvas/PurpleCoinPanel/AppStore0", "wait 0.5");
+        }
+        finally
+        {
+            UnityPurchasing.paid = false;
+        }
+        Assert.Equal("110", Text("Canvas/MainPanel/Gem"));
+    }
 }
