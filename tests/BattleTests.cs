@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Play;
+
+/// <summary>Jobs 11 to 14: matchmaking, the network battle, emotes and the training course.</summary>
+public class BattleTests
+{
+    static MainPanelController Main => Get<MainPanelController>("Canvas/MainPanel");
+
+    static HeroCommon[] Heroes(bool local) => GameManager.controllers.First(c => c.isLocal == local).GetComponentsInChildren<HeroCommon>();
+
+    static void Matched()
+    {
+        Lobby();
+        Run("click Canvas/MainPanel/Match_Leisure", "wait 2.2");
+        Assert.Equal("BattleScenes", Engine.activeScene);
+    }
+
+    [Fact]
+    public void MatchCountsUpCancelRestoresAndAMatchLoadsTheBattle()
+    {
+        Lobby();
+        Run("click Canvas/MainPanel/Match_Segment", "wait 1.5");
+        Assert.Equal("00:01", Text("Canvas/MainPanel/CountDown"));
+        Assert.False(Main.Match_Segment.enabled || Main.Match_Leisure.enabled || Main.shop.enabled);
+        Run("click Canvas/MainPanel/CountDown/Cancel", "wait 3");
+        Assert.Equal("MainScenes", Engine.activeScene);
+        Assert.False(Active("Canvas/MainPanel/CountDown"));
+        Assert.True(Main.Match_Segment.enabled && Main.Match_Leisure.enabled && Main.shop.enabled);
+        Run("click Canvas/MainPanel/Match_Segment", "wait 2.2");
+        Assert.Equal("BattleScenes", Engine.activeScene);
+        Assert.Equal(AccountInfo.enemyInfo["name"], Text("Canvas/RightInfo/NickName"));
+        Assert.StartsWith("对手", Text("Canvas/RightInfo/NickName"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void NetworkBattleFillsThePicksStartsOnTheRelayAndIsWon()
+    {
+        Matched();
+        Run("wait 1.5");
+        Assert.Equal("00:20", Text("Canvas/CountDown"));
+        Run("click Canvas/HeroSelect/HeroImage(Clone)#1", "click Canvas/HeroSelect/HeroImage(Clone)#3", "wait 1");
+        Assert.Equal("00:19", Text("Canvas/CountDown"));
+        Assert.Equal(2, Battle.Mine.Count);
+        Assert.False(LockStepManager.Instance.initialized);
+        Run("wait 19.5");
+        Assert.Equal(5, Heroes(true).Length);
+        Assert.Equal(5, Heroes(false).Length);
+        Assert.True(LockStepManager.Instance.initialized);
+        Assert.True(Battle.Fight());
+        Run("click Canvas/Victory/Back", "wait 0.5");
+        Assert.Equal("MainScenes", Engine.activeScene);
+        Assert.Equal(1u, AccountInfo.totalScreen);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EmoteMarkPlaysTheCheer()
+    {
+        Matched();
+        Run("wait 0.1", "click Canvas/Inter/Dropdown");
+        Assert.True(Active("Canvas/Inter/Dropdown/Marks"));
+        Run("click Canvas/Inter/Dropdown/Marks/Mark0", "wait 0.1");
+        Assert.Same(Get<Inter>("Canvas/Inter").laudClip, AudioClipManager._audio.clip);
+    }
+
+    [Fact]
+    public void TrainingOffersAllHeroesAndSpawnsTheRandomEnemyLegion()
+    {
+        Launch();
+        Run("wait 4");
+        Assert.Equal(14, Find("Canvas/HeroSelect").transform.childCount);
+        PickHeroes(0, 1, 2, 3, 4);
+        string[] legion = Enumerable.Range(0, 5).Select(i => Assets.heros[(int)AccountInfo.enemyLegion["n" + i]].name + "(Clone)").ToArray();
+        Assert.Equal(legion, Heroes(false).Select(h => h.name));
+        NoErrors();
+    }
+
+    [Fact]
+    public void GunnerShellHitsAnEnemyOffItsAxis()
+    {
+        Launch();
+        Run("wait 4");
+        PickHeroes(5, 5, 5, 5, 5);
+        Transform gunner = Battle.Mine[2];
+        HeroCommon enemy = Battle.Theirs[2].GetComponent<HeroCommon>();
+        int hp = enemy.hp;
+        Vector3 e = enemy.transform.position;
+        Run("drag " + gunner.position.x + " " + gunner.position.z + " " + (e.x - 8) + " " + (e.z - 8));
+        shells shell = null;
+        for (int i = 0; i < 100 && shell == null; i++)
+        {
+            Run("wait 0.1");
+            shell = Object.FindObjectsOfType<shells>().FirstOrDefault();
+        }
+        Assert.NotNull(shell);
+        Vector3 forward = shell.transform.forward;
+        Assert.True(System.Math.Abs(forward.x) > 0.3f && System.Math.Abs(forward.z) > 0.3f, "diagonal shot " + forward);
+        Run("wait 2");
+        Assert.True(enemy.hp < hp, "enemy hp " + enemy.hp + " of " + hp);
+    }
+}
