@@ -84,9 +84,12 @@ public class BattleTests
     {
         Launch();
         Run("wait 4");
+        // A legion of gunners, so that no charging or knocking-back hero keeps the gunner from firing.
+        for (int i = 0; i < 5; i++) AccountInfo.enemyLegion["n" + i] = 5;
         PickHeroes(5, 5, 5, 5, 5);
         Transform gunner = Battle.Mine[2];
-        HeroCommon enemy = Battle.Theirs[2].GetComponent<HeroCommon>();
+        // The flank enemy, approached diagonally from outside: no other enemy is nearer.
+        HeroCommon enemy = Battle.Theirs.OrderBy(t => t.position.x).First().GetComponent<HeroCommon>();
         int hp = enemy.hp;
         Vector3 e = enemy.transform.position;
         Run("drag " + gunner.position.x + " " + gunner.position.z + " " + (e.x - 8) + " " + (e.z - 8));
@@ -96,7 +99,7 @@ public class BattleTests
             Run("wait 0.1");
             shell = Object.FindObjectsOfType<shells>().FirstOrDefault();
         }
-        Assert.NotNull(shell);
+        Assert.True(shell != null, string.Join(",", Battle.Theirs.Select(t => t.name + t.position)) + " gunner " + (gunner == null ? "dead" : gunner.position.ToString()));
         Vector3 forward = shell.transform.forward;
         Assert.True(System.Math.Abs(forward.x) > 0.3f && System.Math.Abs(forward.z) > 0.3f, "diagonal shot " + forward);
         Run("wait 2");
