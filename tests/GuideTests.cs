@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -11,9 +12,29 @@ public class GuideTests
         Run("wait 4");
         Assert.Equal("TrainingCourse", Engine.activeScene);
         PickHeroes(2, 4, 5, 10, 12);
-        Assert.True(Battle.Fight());
-        Run("click Canvas/Victory/Back", "wait 1");
+        Battle.Fight();
+        // The guide goes on whichever way the battle against the random legion ends.
+        Run("click Canvas/" + (Active("Canvas/Victory") ? "Victory" : "Defeat") + "/Back", "wait 1");
         Assert.Equal("MainScenes", Engine.activeScene);
         Assert.True(Active("Canvas/GetHero"));
+        foreach (int id in AccountInfo.heros.Cast<int>())
+        {
+            Assert.Equal("hero_icon_select_" + id, Get<GetHero>("Canvas/GetHero").heroImage.sprite.name);
+            Run("click Canvas/GetHero/OK", "wait 0.1");
+        }
+        Assert.False(Active("Canvas/GetHero"));
+        Assert.Equal("0", Text("Canvas/MainPanel/Gold"));
+        Run("wait 1.1");
+        Assert.Equal(AccountInfo.coins.ToString(), Text("Canvas/MainPanel/Gold"));
+        Run("wait 1");
+        GuideMask mask = Get<GuideMask>("Canvas/UIMask(Clone)");
+        Assert.Equal("Shop", mask.target.name);
+        Run("click Canvas/MainPanel/Shop", "wait 0.3");
+        Assert.True(Active("Canvas/Legion"));
+        Assert.Same(Find("Canvas/Legion/Scroll View/Heros").transform.GetChild(8).gameObject, mask.target.gameObject);
+        Run("click Canvas/Legion/Scroll View/Heros/HeroStoreImage(Clone)#8", "wait 0.1");
+        Assert.Equal(0, PlayerPrefs.GetInt("Guide"));
+        Assert.False(Active("Canvas/UIMask(Clone)"));
+        NoErrors();
     }
 }
