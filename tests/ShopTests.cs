@@ -84,7 +84,7 @@ public class ShopTests
         NoErrors();
     }
 
-    [Fact(Skip = "waiting for fix: BuyGem keeps the static store controller, whose listener is the first, destroyed shop")]
+    [Fact]
     public void PaidAppStorePurchaseWorksAfterTheLobbyIsLoadedAgain()
     {
         OpenShop();
