@@ -57,7 +57,10 @@ public static class Assets
     static void BuildResources()
     {
         Engine.AddResource("Hero/FrostMaterial", new Material("FrostMaterial"));
-        Engine.AddResource("Hero/SelectEffect", Asset("SelectEffect", typeof(ParticleSystem)));
+        // Shown only while its hero is selected.
+        GameObject select = Asset("SelectEffect", typeof(ParticleSystem));
+        select.SetActive(false);
+        Engine.AddResource("Hero/SelectEffect", select);
         Engine.AddResource("Hero/DizzinessEffect", Asset("DizzinessEffect", typeof(ParticleSystem)));
         Engine.AddResource("Hero/DeathEffect", Asset("DeathEffect", typeof(ParticleSystem)));
 
