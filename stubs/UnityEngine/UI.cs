@@ -90,10 +90,7 @@ namespace UnityEngine.UI
         public float value { get => m_Value; set => m_Value = Mathf.Clamp(value, minValue, maxValue); }
     }
 
-    public class ScrollRect : MonoBehaviour
-    {
-        public RectTransform content;
-    }
+    public class ScrollRect : MonoBehaviour { }
 
     public class CanvasScaler : MonoBehaviour
     {
