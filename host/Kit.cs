@@ -57,11 +57,11 @@ public static class Kit
         return field;
     }
 
-    /// <summary>A panel that starts hidden, with a Close button that toggles it through the given listener.</summary>
-    public static GameObject Panel(string name, Transform parent, UnityAction close)
+    /// <summary>A panel that starts hidden, with a Close button: the given listener, else one that hides the panel.</summary>
+    public static GameObject Panel(string name, Transform parent, UnityAction close = null)
     {
         GameObject panel = Img(name, parent, 0, 0, 1000, 600).gameObject;
-        if (close != null) Btn("Close", panel.transform, "关闭", close, 450, 260, 80, 60);
+        Btn("Close", panel.transform, "关闭", close ?? (() => panel.SetActive(false)), 450, 260, 80, 60);
         panel.SetActive(false);
         return panel;
     }

@@ -139,8 +139,7 @@ public static class Scenes
         Kit.Btn("Producer", setUp, "厂商信息", cc.PowerProducerPanel, 0, 0);
 
         // 绑定手机号 and 切换账号
-        GameObject bindPanel = Kit.Panel("BindPhonePanel", canvas, null);
-        Kit.Btn("Close", bindPanel.transform, "关闭", () => bindPanel.SetActive(false), 450, 260, 80, 60);
+        GameObject bindPanel = Kit.Panel("BindPhonePanel", canvas);
         setUpManager.bindPhoneNumber = Kit.Btn("BindPhone", setUp, "绑定手机", () => bindPanel.SetActive(true), 200, 0);
         BindPhoneNumber bind = bindPanel.AddComponent<BindPhoneNumber>();
         bind.phoneNumber = Kit.Field("PhoneNumber", bindPanel.transform, "手机号");
@@ -151,8 +150,7 @@ public static class Scenes
         Kit.Label("Text", bind.error.transform);
         bind.bindPhoneNumber = setUpManager.bindPhoneNumber;
 
-        GameObject switchPanel = Kit.Panel("SwitchAccountPanel", canvas, null);
-        Kit.Btn("Close", switchPanel.transform, "关闭", () => switchPanel.SetActive(false), 450, 260, 80, 60);
+        GameObject switchPanel = Kit.Panel("SwitchAccountPanel", canvas);
         Kit.Btn("SwitchAccount", setUp, "切换账号", () => switchPanel.SetActive(true), -200, -100);
         SwitchAccount switchAccount = switchPanel.AddComponent<SwitchAccount>();
         switchAccount.phoneNumber = Kit.Field("PhoneNumber", switchPanel.transform, "手机号");
