@@ -214,7 +214,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<Behaviour> LiveBehaviours() =>
-            objects.Where(o => !o.destroyed && !o.IsAsset).SelectMany(o => o.components).OfType<Behaviour>().Where(b => !b.destroyed).ToArray();
+            SceneObjects().SelectMany(o => o.components).OfType<Behaviour>().Where(b => !b.destroyed).ToArray();
 
         static void RunUpdates(string message)
         {
