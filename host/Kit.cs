@@ -45,7 +45,7 @@ public static class Kit
         Image image = Img(name, parent, x, y, w, h);
         Button button = image.gameObject.AddComponent<Button>();
         Label("Text", image.transform, label);
-        if (listener != null) button.onClick.AddListener(listener);
+        if (listener != null) button.onClick.AddPersistentListener(listener);
         return button;
     }
 

@@ -92,7 +92,10 @@ public class BattleTests
         HeroCommon enemy = Battle.Theirs.OrderBy(t => t.position.x).First().GetComponent<HeroCommon>();
         int hp = enemy.hp;
         Vector3 e = enemy.transform.position;
-        Run("drag " + gunner.position.x + " " + gunner.position.z + " " + (e.x - 8) + " " + (e.z - 8));
+        Vector2 touchBegan = Camera.main.WorldToScreenPoint(new Vector3(gunner.position.x, 0, gunner.position.z));
+        Run("drag " + gunner.position.x + " " + gunner.position.z + " " + (e.x - 8) + " " + (e.z - 8), "wait 0.05");
+        // The first touch drives the mouse: the Line stands where the touch began.
+        Assert.True(Vector2.Distance(touchBegan, Find("Line(Clone)").transform.position) < 0.01f, "line at " + Find("Line(Clone)").transform.position);
         shells shell = null;
         for (int i = 0; i < 100 && shell == null; i++)
         {

@@ -35,6 +35,13 @@ public class GuideTests
         Run("click Canvas/Legion/Scroll View/Heros/HeroStoreImage(Clone)#8", "wait 0.1");
         Assert.Equal(0, PlayerPrefs.GetInt("Guide"));
         Assert.False(Active("Canvas/UIMask(Clone)"));
+        // The guide dropped only its own listeners: Shop still opens the legion, OK still closes a bought hero's show.
+        Run("click Canvas/Legion/HeroInfo/Close", "click Canvas/Legion/Close", "click Canvas/MainPanel/Shop", "wait 0.2");
+        Assert.True(Active("Canvas/Legion"));
+        Run("click Canvas/Legion/Scroll View/Heros/HeroStoreImage(Clone)#5", "wait 0.1", "click Canvas/Legion/HeroInfo/Coins", "wait 0.2");
+        Assert.Equal("hero_icon_select_3", Get<GetHero>("Canvas/GetHero").heroImage.sprite.name);
+        Run("click Canvas/GetHero/OK");
+        Assert.False(Active("Canvas/GetHero"));
         NoErrors();
     }
 }

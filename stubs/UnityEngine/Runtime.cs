@@ -39,11 +39,13 @@ namespace UnityEngine
 
         public static int touchCount => current.Length;
 
-        public static Vector3 mousePosition => Vector3.zero;
+        /// <summary>As on a phone, the first touch stands for mouse button 0; the position stays after it ends.</summary>
+        public static Vector3 mousePosition { get; private set; }
 
-        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && current.Length > 0
+            && current[0].phase != TouchPhase.Ended && current[0].phase != TouchPhase.Canceled;
 
-        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonDown(int button) => button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Began;
 
         public static bool GetKeyDown(KeyCode key) => currentKey == key;
 
@@ -56,6 +58,7 @@ namespace UnityEngine
         internal static void NextFrame()
         {
             current = touchFrames.Count > 0 ? touchFrames.Dequeue() : new Touch[0];
+            if (current.Length > 0) mousePosition = current[0].position;
             currentKey = keyFrames.Count > 0 ? keyFrames.Dequeue() : KeyCode.None;
         }
     }

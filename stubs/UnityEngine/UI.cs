@@ -14,15 +14,20 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
+        readonly List<UnityAction> persistent = new List<UnityAction>();
         readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        /// <summary>Host interface: a listener bound in the scene file, which RemoveAllListeners leaves.</summary>
+        public void AddPersistentListener(UnityAction call) => persistent.Add(call);
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
+        /// <summary>Removes the listeners added from script only.</summary>
         public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray()) call();
+            foreach (UnityAction call in persistent.Concat(listeners).ToArray()) call();
         }
     }
 }
