@@ -169,7 +169,7 @@ public static class Assets
         Hero<Dandao>(11, 900, 200, 1.5f, 5, 16, MoveWay.Teleport, one).attackEffect = Child<ParticleSystem>(heros[11], "AttackEffect");
         heros[11].GetComponent<Dandao>().activeMovingDistance = 25;
         Hero<Shuangdao>(12, 850, 180, 1.5f, 5, 18, MoveWay.Mobile, one).jizhong = Child<ParticleSystem>(heros[12], "Jizhong");
-        Piaochong healer = Hero<Piaochong>(13, 700, -40, 1f, 12, 15, MoveWay.Mobile, one);
+        Piaochong healer = Hero<Piaochong>(13, 700, -100, 1f, 12, 15, MoveWay.Mobile, one);
         healer.heroType = HeroType.AuxiliaryHero;
         healer.restoreBloodEffect = Child<ParticleSystem>(heros[13], "RestoreBlood");
 

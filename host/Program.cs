@@ -36,7 +36,15 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (!Execute(line)) break;
+            try
+            {
+                if (!Execute(line)) break;
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
+            {
+                // A mistyped number or a missing word: the session goes on.
+                Console.WriteLine("bad command " + line.Trim() + ": " + e.Message);
+            }
         }
     }
 

@@ -243,7 +243,6 @@ public static class Scenes
         GameObject plane = new GameObject("Plane", typeof(Collider));
         plane.layer = LayerMask.NameToLayer("Plane");
         plane.tag = "Plane";
-        plane.GetComponent<Collider>().size = new Vector2(100, 120);
         foreach (string team in new[] { "RedTeam", "BlueTeam" })
         {
             Transform root = new GameObject(team).transform;
@@ -281,7 +280,7 @@ public static class Scenes
         HeroSelect heroSelect = select.AddComponent<HeroSelect>();
         heroSelect.countDownText = Kit.Label("Text", countDown.transform, "00:00");
         heroSelect.heroImage = Assets.heroSelectImage;
-        heroSelect.prompt = Kit.Label("Prompt", canvas, "请选择5个英雄").gameObject;
+        heroSelect.prompt = Kit.Label("Prompt", select.transform, "请选择5个英雄").gameObject;
         heroSelect.daojishi = Kit.Clip("daojishi");
 
         if (isNetwork)

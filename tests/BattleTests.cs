@@ -50,6 +50,7 @@ public class BattleTests
         Assert.Equal(5, Heroes(true).Length);
         Assert.Equal(5, Heroes(false).Length);
         Assert.True(LockStepManager.Instance.initialized);
+        Assert.False(HeroSelect.instance.prompt.activeInHierarchy);
         Assert.True(Battle.Fight());
         Run("click Canvas/Victory/Back", "wait 0.5");
         Assert.Equal("MainScenes", Engine.activeScene);
@@ -72,10 +73,15 @@ public class BattleTests
     {
         Launch();
         Run("wait 4");
-        Assert.Equal(14, Find("Canvas/HeroSelect").transform.childCount);
+        Assert.Equal(14, Find("Canvas/HeroSelect").transform.Cast<Transform>().Count(t => t.name == "HeroImage(Clone)"));
         PickHeroes(0, 1, 2, 3, 4);
         string[] legion = Enumerable.Range(0, 5).Select(i => Assets.heros[(int)AccountInfo.enemyLegion["n" + i]].name + "(Clone)").ToArray();
         Assert.Equal(legion, Heroes(false).Select(h => h.name));
+        // A hero pushed far out on the ground can still be picked and sent.
+        Transform hero = Battle.Mine[0];
+        hero.position = new Vector3(-70, 0, -25);
+        Run("tap -70 -25", "wait 0.2", "tap -60 -25", "wait 1");
+        Assert.True(hero.position.x > -69, "hero at " + hero.position);
         NoErrors();
     }
 

@@ -11,8 +11,9 @@ public class GuideTests
         Launch();
         Run("wait 4");
         Assert.Equal("TrainingCourse", Engine.activeScene);
-        PickHeroes(2, 4, 5, 10, 12);
-        Battle.Fight();
+        // No knocking-back hero: it can push enemies beyond the camera's reach.
+        PickHeroes(2, 4, 5, 11, 12);
+        Battle.Fight(60);
         // The guide goes on whichever way the battle against the random legion ends.
         Run("click Canvas/" + (Active("Canvas/Victory") ? "Victory" : "Defeat") + "/Back", "wait 1");
         Assert.Equal("MainScenes", Engine.activeScene);
