@@ -97,12 +97,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A horizontal plane at the object's height; size (x, z) bounds it, zero means endless.</summary>
-    public class Collider : Component
-    {
-        public bool enabled = true;
-        public Vector2 size;
-    }
+    /// <summary>An endless horizontal plane at the object's height.</summary>
+    public class Collider : Component { }
 
     public struct RaycastHit
     {
@@ -126,13 +122,11 @@ namespace UnityEngine
             foreach (GameObject go in Engine.SceneObjects())
             {
                 Collider c = go.GetComponent<Collider>();
-                if (c == null || !c.enabled || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0 || Math.Abs(direction.y) < 1e-6f) continue;
+                if (c == null || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0 || Math.Abs(direction.y) < 1e-6f) continue;
                 Vector3 p = go.transform.position;
                 float t = (p.y - origin.y) / direction.y;
                 if (t < 0 || t > maxDistance || (hit && t >= hitInfo.distance)) continue;
-                Vector3 point = origin + direction * t;
-                if (c.size.x > 0 && (Math.Abs(point.x - p.x) > c.size.x / 2 || Math.Abs(point.z - p.z) > c.size.y / 2)) continue;
-                hitInfo = new RaycastHit { point = point, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = origin + direction * t, distance = t, collider = c };
                 hit = true;
             }
             return hit;
