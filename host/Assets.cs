@@ -148,7 +148,7 @@ public static class Assets
         gunner.normal_AttackPrefab = Projectile<shells>("shells", 40);
         Xiandanjijia pistols = Hero<Xiandanjijia>(6, 850, 35, 1.5f, 16, 15, MoveWay.Teleport, new[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f });
         pistols.normal_muzzles = new[] { Child<Transform>(heros[6], "MuzzleL", -0.5f, 1.5f, 1), Child<Transform>(heros[6], "MuzzleR", 0.5f, 1.5f, 1) };
-        pistols.bullet = Projectile<buttle>("buttle", 50);
+        pistols.bullet = Projectile<buttle>("buttle", 30);
         Kit.Obj("Jiguang", pistols.bullet.transform);
         pistols.bullet.GetComponent<buttle>().jizhong = pistols.bullet.GetComponentInChildren<ParticleSystem>();
         pistols.bullet.GetComponent<buttle>().jiguang = pistols.bullet.transform.Find("Jiguang").gameObject;

@@ -86,13 +86,13 @@ public class BattleTests
     }
 
     [Fact]
-    public void GunnerShellHitsAnEnemyOffItsAxis()
+    public void ProjectilesHitAnEnemyOffTheGunnersAxisAndOneUnderThePistols()
     {
         Launch();
         Run("wait 4");
         // A legion of gunners, so that no charging or knocking-back hero keeps the gunner from firing.
         for (int i = 0; i < 5; i++) AccountInfo.enemyLegion["n" + i] = 5;
-        PickHeroes(5, 5, 5, 5, 5);
+        PickHeroes(5, 5, 5, 5, 6);
         Transform gunner = Battle.Mine[2];
         // The flank enemy, approached diagonally from outside: no other enemy is nearer.
         HeroCommon enemy = Battle.Theirs.OrderBy(t => t.position.x).First().GetComponent<HeroCommon>();
@@ -113,5 +113,9 @@ public class BattleTests
         Assert.True(System.Math.Abs(forward.x) > 0.3f && System.Math.Abs(forward.z) > 0.3f, "diagonal shot " + forward);
         Run("wait 2");
         Assert.True(enemy.hp < hp, "enemy hp " + enemy.hp + " of " + hp);
+        // 双枪 teleports onto the enemy at x = 30 and shoots it from its own spot.
+        HeroCommon under = Battle.Theirs.OrderBy(t => t.position.x).Last().GetComponent<HeroCommon>();
+        Run("drag 30 -25 30 25", "wait 4");
+        Assert.True(under.hp < under.hpTotal, "enemy under 双枪 hp " + under.hp);
     }
 }
