@@ -86,8 +86,8 @@ public static class Scenes
         mp.goldNumber = Kit.Label("Text", Kit.Img("Gold", main.transform, -300, 330, 160, 50).transform);
         mp.purpleCoinNumber = Kit.Btn("Gem", main.transform, "", cc.PowerPurpleCoinPanel, -100, 330).GetComponentInChildren<Text>();
         mp.victorOrDefeat = Kit.Streak(main.transform);
-        mp.Match_Segment = Kit.Btn("Match_Segment", main.transform, "排位赛", () => mp.JoinRoom(1), 400, -250);
-        mp.Match_Leisure = Kit.Btn("Match_Leisure", main.transform, "休闲赛", () => mp.JoinRoom(0), 400, -150);
+        mp.Match_Segment = Kit.Btn("Match_Segment", main.transform, "排位赛", () => mp.JoinRoom(0), 400, -250);
+        mp.Match_Leisure = Kit.Btn("Match_Leisure", main.transform, "休闲赛", () => mp.JoinRoom(1), 400, -150);
         mp.shop = Kit.Btn("Shop", main.transform, "商店", cc.PowerLegion, -500, -300);
         Kit.Btn("Training", main.transform, "训练场", mp.LoadTraining, 400, -50);
         mp.CountDown = Kit.Img("CountDown", main.transform, 0, 0, 300, 150, false).gameObject;

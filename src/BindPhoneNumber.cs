@@ -140,4 +140,9 @@ public class BindPhoneNumber : MonoBehaviour
                 error.gameObject.SetActive(false);
         }
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

@@ -67,4 +67,9 @@ public class ChangeNameManager : MonoBehaviour
             placeholder.text = "更改名称不可以'游客'开头";
         }
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

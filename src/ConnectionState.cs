@@ -11,4 +11,9 @@ public class ConnectionState : MonoBehaviour {
     {
 
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

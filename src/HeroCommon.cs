@@ -439,8 +439,9 @@ public abstract class HeroCommon : MonoBehaviour {
             // arc can finish.
             if (!isJump &&Vector3.Distance(targetPoint, transform.position) < 2f)
             {
-                targetPoint = transform.position;
+                // Turns toward the destination before it is set to the hero's own spot.
                 MoveAnimStop();
+                targetPoint = transform.position;
                 movingStage = MovingStage.MoveOver;
                 return;
             }
@@ -745,12 +746,12 @@ public abstract class HeroCommon : MonoBehaviour {
                     anim.speed = 1;
                     // The frost slot is cleared only if it still holds the frost material, but
                     // expiring one of two stacked freezes still clears the shared slot and resets
-                    // animation speed.
+                    // animation speed. The renderer gets the materials without the empty slot.
                     if (materials[materials.Length - 1] == frostMaterial)
                     {
                         materials[materials.Length - 1] = null;
                     }
-                    GetComponentInChildren<SkinnedMeshRenderer>().materials = materials;
+                    GetComponentInChildren<SkinnedMeshRenderer>().materials = System.Array.FindAll(materials, m => m != null);
                 }
                 else if (statusSkills[i].effectName == AttackEffect.Dizziness)
                 {

@@ -82,4 +82,9 @@ public class HeroSelect : MonoBehaviour {
         gameObject.SetActive(false);
         countDownText.transform.parent.gameObject.SetActive(false);
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

@@ -53,7 +53,7 @@ public class HeroSliderUI : MonoBehaviour
         // t counts seconds since the last HpFlashing. The flash image fades from changeColor to
         // clear over one second, because Lerp clamps t at 1.
         t += Time.deltaTime;
-        if (healthSlider != null)
+        if (healthSlider != null && _target != null)
         {
             // Fraction of health left: 30 of 120 gives 0.25.
             healthSlider.value = (float)_target.hp / (float)_target.hpTotal;

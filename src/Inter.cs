@@ -50,4 +50,9 @@ public class Inter : MonoBehaviour
         dropdown.GetComponent<Image>().sprite = b? dropDownSrite[1] : dropDownSrite[0];
         dropdown.transform.GetChild(0).gameObject.SetActive(b);
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

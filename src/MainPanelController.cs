@@ -131,7 +131,7 @@ public class MainPanelController : MonoBehaviour
 
         Match_Leisure.enabled = false;
 
-        CombatData.roomType = (state == 1? RoomType.Segment : RoomType.Leisure);
+        CombatData.roomType = (state == 0? RoomType.Segment : RoomType.Leisure);
 
         // The server receives the raw state byte; roomType is only the client-side record.
         KBEngine.Event.fireIn("reqEnterRoom", (byte)state);

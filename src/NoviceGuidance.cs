@@ -157,6 +157,11 @@ public class NoviceGuidance : MonoBehaviour
     public void OnHeros(List<object> haveHeros, List<object> noHaveHeros)
     {
         AccountInfo.heros = haveHeros;
+        // The Hero step that waited for this list goes on.
+        if (guide == Guide.Hero && getHero == null)
+        {
+            GuideOrder();
+        }
     }
     /// <summary>
     /// 商店显示
@@ -186,5 +191,10 @@ public class NoviceGuidance : MonoBehaviour
         guide = Guide.None;
         PlayerPrefs.SetInt("Guide", (int)guide);
         GuideOrder();
+    }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
     }
 }

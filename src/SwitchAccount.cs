@@ -186,4 +186,9 @@ public class SwitchAccount : MonoBehaviour
             }
         }
     }
+
+    private void OnDestroy()
+    {
+        KBEngine.Event.deregisterOut(this);
+    }
 }

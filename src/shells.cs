@@ -31,9 +31,9 @@ public class shells : Arms
         particle.transform.localScale = Vector3.one;
         particle.Play();
         isDestroy = true;
-        // Deactivating the object also stops its EventUpdate work. The final destroy comes 2
-        // seconds later.
-        gameObject.SetActive(false);
+        // The mesh is hidden and the object kept, so its explosion sound plays on; isDestroy stops
+        // its EventUpdate work. The final destroy comes 2 seconds later.
+        gameObject.GetComponent<MeshRenderer>().enabled = false;
         Destroy(gameObject, 2f);
     }
 

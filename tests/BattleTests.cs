@@ -23,6 +23,7 @@ public class BattleTests
     {
         Lobby();
         Run("click Canvas/MainPanel/Match_Segment", "wait 1.5");
+        Assert.Equal(RoomType.Segment, CombatData.roomType);
         Assert.Equal("00:01", Text("Canvas/MainPanel/CountDown"));
         Assert.False(Main.Match_Segment.enabled || Main.Match_Leisure.enabled || Main.shop.enabled);
         Run("click Canvas/MainPanel/CountDown/Cancel", "wait 3");
@@ -80,8 +81,17 @@ public class BattleTests
         // A hero pushed far out on the ground can still be picked and sent.
         Transform hero = Battle.Mine[0];
         hero.position = new Vector3(-70, 0, -25);
-        Run("tap -70 -25", "wait 0.2", "tap -60 -25", "wait 1");
-        Assert.True(hero.position.x > -69, "hero at " + hero.position);
+        Run("tap -70 -25", "wait 0.2", "tap -60 -25", "wait 0.2");
+        // Where it stops it faces the way it went, until it turns to an enemy by itself.
+        for (int i = 0; i < 60 && Field<Control>(hero.GetComponent<HeroCommon>(), "control") == Control.Move; i++) Run("wait 0.03");
+        Assert.True(hero.position.x > -69 && hero.forward.x > 0.9f, "hero at " + hero.position + " faces " + hero.forward);
+        // A freeze that wears off leaves the hero's own materials on its renderer.
+        SkinnedMeshRenderer body = hero.GetComponentInChildren<SkinnedMeshRenderer>();
+        Material[] own = body.sharedMaterials;
+        hero.GetComponent<HeroCommon>().ByEffect(0, AttackEffect.Frost, 0.1f);
+        Assert.Equal("FrostMaterial", body.sharedMaterials.Last().name);
+        Run("wait 0.5");
+        Assert.Equal(own, body.sharedMaterials);
         NoErrors();
     }
 
@@ -110,6 +120,9 @@ public class BattleTests
         }
         Assert.True(shell != null, string.Join(",", Battle.Theirs.Select(t => t.name + t.position)) + " gunner " + (gunner == null ? "dead" : gunner.position.ToString()));
         Vector3 forward = shell.transform.forward;
+        // The explosion sound plays on after the shell hits.
+        for (int i = 0; i < 50 && !Field<bool>(shell, "isDestroy"); i++) Run("wait 0.1");
+        Assert.True(shell.GetComponent<AudioSource>().isPlaying && shell.GetComponent<AudioSource>().clip == shell.explodeClip);
         Assert.True(System.Math.Abs(forward.x) > 0.3f && System.Math.Abs(forward.z) > 0.3f, "diagonal shot " + forward);
         Run("wait 2");
         Assert.True(enemy.hp < hp, "enemy hp " + enemy.hp + " of " + hp);

@@ -14,7 +14,9 @@ public class GuideTests
         // No knocking-back hero: it can push enemies beyond the camera's reach.
         PickHeroes(2, 4, 5, 11, 12);
         Battle.Fight(60);
-        // The guide goes on whichever way the battle against the random legion ends.
+        // The guide goes on whichever way the battle against the random legion ends, also when
+        // the lobby has yet to load the hero list.
+        AccountInfo.heros = null;
         Run("click Canvas/" + (Active("Canvas/Victory") ? "Victory" : "Defeat") + "/Back", "wait 1");
         Assert.Equal("MainScenes", Engine.activeScene);
         Assert.True(Active("Canvas/GetHero"));

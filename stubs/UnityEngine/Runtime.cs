@@ -255,6 +255,9 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = true;
+
+        // Deactivating its object stops the source.
+        void OnDisable() => isPlaying = false;
     }
 
     /// <summary>Records parameters, triggers and the state it is told to play.</summary>
