@@ -25,8 +25,8 @@ public class shells : Arms
     {
         _audio.clip = explodeClip;
         _audio.Play();
-        // The particle is detached before deactivation, because an inactive parent would stop it
-        // playing.
+        // The particle is detached, so the shell's destroy 2 seconds later does not take it
+        // along.
         particle.transform.parent = null;
         particle.transform.localScale = Vector3.one;
         particle.Play();
