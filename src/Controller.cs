@@ -77,8 +77,8 @@ public class Controller : MonoBehaviour
     {
         // number picks a spawn child of the team's root and must be below its child count.
         Transform tf = legionPoint.GetChild(number);
-        GameObject obj = (GameObject)Instantiate(HeroTotal.instance.heros[heroId], tf.position, tf.rotation);
-        obj.GetComponent<HeroCommon>().Initialization(this.transform, (LayerMask)layer, isLocal, (LayerMask)enemyLayer, team, enemyTeam,heroId);
+        GameObject obj = Instantiate(HeroTotal.instance.heros[heroId], tf.position, tf.rotation);
+        obj.GetComponent<HeroCommon>().Initialization(this.transform, layer, isLocal, enemyLayer, team, enemyTeam,heroId);
     }
 
     //初始化

@@ -35,7 +35,7 @@ public class GuideMask : MonoBehaviour, IPointerClickHandler
         Vector2 temp = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, worldPoint, canvas.GetComponent<Camera>(), out temp);
         // Only x and y of the local point are used; z and w of _Center are 0.
-        worldPoint = (Vector3)new Vector4(temp.x, temp.y, 0, 0);
+        worldPoint = new Vector3(temp.x, temp.y, 0);
         // Image.material is the shared material unless it was instanced, so these values may reach
         // other Images using the same material.
         material = GetComponent<Image>().material;
@@ -45,7 +45,7 @@ public class GuideMask : MonoBehaviour, IPointerClickHandler
         // Starting from the farthest canvas corner means the hole first covers the whole screen.
         for (int i = 0; i < corners.Length; ++i)
         {
-            current = Mathf.Max(Vector3.Distance((Vector3)WordToCanvasPos(canvas, corners[i]), worldPoint), current);
+            current = Mathf.Max(Vector3.Distance(WordToCanvasPos(canvas, corners[i]), worldPoint), current);
         }
         material.SetFloat("_Silder", current);
     }

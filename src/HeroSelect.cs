@@ -40,7 +40,7 @@ public class HeroSelect : MonoBehaviour {
                 GameObject temp = Instantiate(heroImage, transform);
                 // id is the hero id from the account list, not the list index.
                 int id = (int)AccountInfo.heros[i];
-                temp.GetComponentsInChildren<Image>()[1].sprite = HeroTotal.instance.heroSprites[(int)AccountInfo.heros[i]];
+                temp.GetComponentsInChildren<Image>()[1].sprite = HeroTotal.instance.heroSprites[id];
                 temp.GetComponent<Button>().onClick.AddListener(delegate { GenerateHero(id); });
             }
         }

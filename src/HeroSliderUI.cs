@@ -56,7 +56,7 @@ public class HeroSliderUI : MonoBehaviour
         if (healthSlider != null && _target != null)
         {
             // Fraction of health left: 30 of 120 gives 0.25.
-            healthSlider.value = (float)_target.hp / (float)_target.hpTotal;
+            healthSlider.value = (float)_target.hp / _target.hpTotal;
 
             // fill is set in InitColor, so InitColor must run before the first Update.
             fill[1].color = Color.Lerp(changeColor, Color.clear, t);

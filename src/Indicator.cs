@@ -36,7 +36,7 @@ public class Indicator : MonoBehaviour
         float value = Vector3.Distance(target, line.position);
         line.localScale = new Vector3(value, line.localScale.y, line.localScale.z);
         // Texture tiling follows the length, so a 6-unit line repeats the pattern 6 times.
-        lineMaterial.mainTextureScale = new Vector3(value * 1, 1);
+        lineMaterial.mainTextureScale = new Vector2(value, 1);
 
         CircleUpdate(scale, vect2);
     }

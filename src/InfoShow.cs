@@ -45,7 +45,7 @@ public class InfoShow : MonoBehaviour {
             else
             {
                 // The percentage is truncated: 7 wins of 9 gives 77%.
-                shenglv.text = (int)((float)AccountInfo.wins / (float)AccountInfo.totalScreen * 100) + "%";
+                shenglv.text = (int)((float)AccountInfo.wins / AccountInfo.totalScreen * 100) + "%";
             }
         }
         else

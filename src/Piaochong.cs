@@ -22,7 +22,7 @@ public class Piaochong : HeroCommon
             HeroCommon hero = GameManager.heroDic[selfTeam][i].GetComponent<HeroCommon>();
             // Picks the ally with the lowest hp fraction. The float casts keep the ratios
             // fractional: 300/1000 = 0.3 beats 500/1000 = 0.5.
-            if (target == null || (target != null && (float)hero.hp / (float)hero.hpTotal < (float)target.hp / (float)target.hpTotal))
+            if (target == null || (target != null && (float)hero.hp / hero.hpTotal < (float)target.hp / target.hpTotal))
             {
                 target = hero;
             }

@@ -33,7 +33,7 @@ public class PlayerInfoPanelController : MonoBehaviour
         else
         {
             // Win rate to one decimal. For example, 7 wins in 9 games gives "77.8%".
-            winPercen.text = (((float)AccountInfo.wins / (float)AccountInfo.totalScreen) * 100).ToString("f1") + "%";
+            winPercen.text = (((float)AccountInfo.wins / AccountInfo.totalScreen) * 100).ToString("f1") + "%";
         }
 
         completeWin.text = AccountInfo.completeWins.ToString();
