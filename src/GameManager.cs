@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
         //播放结束动画
         if (heroDic[t].Count <= 0)
         {
-            BattleCanvasController.instance.VictoryOrDefeat(!(t == localTeam));
+            BattleCanvasController.instance.VictoryOrDefeat(t != localTeam);
         }
     }
 }

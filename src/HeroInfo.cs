@@ -90,15 +90,14 @@ public class HeroInfo : MonoBehaviour
     {
         Dictionary<string, object> info = (Dictionary<string, object>)heroInfo;
 
-        int id = int.Parse(info["id"].ToString());
         // The server name overwrites the local name set in HeroInit.
         heroName.text = info["name"].ToString();
         // 按钮买武将
         coins.GetComponentInChildren<Text>().text = info["coins"].ToString();
         gem.GetComponentInChildren<Text>().text = info["gem"].ToString();
         // 按钮可用
-        gem.interactable = AccountInfo.gem < int.Parse(info["gem"].ToString()) ? false : true;
-        coins.interactable = AccountInfo.coins < int.Parse(info["coins"].ToString()) ? false : true;
+        gem.interactable = AccountInfo.gem >= int.Parse(info["gem"].ToString());
+        coins.interactable = AccountInfo.coins >= int.Parse(info["coins"].ToString());
 
     }
 

@@ -24,8 +24,6 @@ public class Indicator : MonoBehaviour
     {
         line.position = vect1;
 
-        Vector3 target = vect2;
-
         line.forward = vect2 - line.position;
 
         // Keeps only the yaw; the fixed 90° pitch and roll lay the line flat on the ground.
@@ -33,7 +31,7 @@ public class Indicator : MonoBehaviour
 
 
 
-        float value = Vector3.Distance(target, line.position);
+        float value = Vector3.Distance(vect2, line.position);
         line.localScale = new Vector3(value, line.localScale.y, line.localScale.z);
         // Texture tiling follows the length, so a 6-unit line repeats the pattern 6 times.
         lineMaterial.mainTextureScale = new Vector2(value, 1);
@@ -49,7 +47,7 @@ public class Indicator : MonoBehaviour
         // Circle size is five times the range: range 2 gives scale 10.
         scale *= 5;
         quan.localScale = new Vector3(scale, scale, 1);
-        quan.transform.position = point;
+        quan.position = point;
 
     }
 }

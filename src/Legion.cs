@@ -76,8 +76,6 @@ public class Legion : MonoBehaviour
         // Stores the boxed ids; HeroClick later searches this list with a boxed int.
         AccountInfo.heros = haveHeros;
 
-        int layer = LayerMask.NameToLayer("Drag");
-
         for (int i = 0; i < haveHeros.Count; i++)
         {
             // Assumes owned plus unowned heroes is no more than the icons made in Awake; otherwise
@@ -85,7 +83,7 @@ public class Legion : MonoBehaviour
             Transform childTran = heroParent.GetChild(i);
 
             // 找到已有英雄图片
-            childTran.transform.Find("Image").GetComponent<Image>().sprite = heroImage[(int)haveHeros[i]].have;
+            childTran.Find("Image").GetComponent<Image>().sprite = heroImage[(int)haveHeros[i]].have;
 
         }
         int heroTotalCount = haveHeros.Count;
@@ -95,7 +93,7 @@ public class Legion : MonoBehaviour
 
             // 找到未拥有英雄图片
 
-            childTran.transform.Find("Image").GetComponent<Image>().sprite = heroImage[(int)noHaveHeros[i]].noHave;
+            childTran.Find("Image").GetComponent<Image>().sprite = heroImage[(int)noHaveHeros[i]].noHave;
 
         }
     }
@@ -113,7 +111,7 @@ public class Legion : MonoBehaviour
         heroInfo.SetActive(true);
 
         // 参数1.英雄id 参数2.是否拥有 参数3.面板显示的英雄图片
-        heroInfo.GetComponent<HeroInfo>().HeroInit(id, AccountInfo.heros.IndexOf(id) == -1 ? false : true, heroImage[id].have);
+        heroInfo.GetComponent<HeroInfo>().HeroInit(id, AccountInfo.heros.IndexOf(id) != -1, heroImage[id].have);
     }
 
 

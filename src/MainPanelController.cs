@@ -50,7 +50,7 @@ public class MainPanelController : MonoBehaviour
         // wakes.
         if (AccountInfo.guide)
         {
-            NoviceGuidance tt= this.gameObject.AddComponent<NoviceGuidance>();
+            this.gameObject.AddComponent<NoviceGuidance>();
         }
     }
 

@@ -28,8 +28,7 @@ public class NoviceGuidance : MonoBehaviour
         {
             // A stored step advances one stage: None→TrainingCourse, TrainingCourse→Hero,
             // Hero→Store. Glod and Store are kept as stored.
-            int g = PlayerPrefs.GetInt("Guide");
-            guide = (Guide)g;
+            guide = (Guide)PlayerPrefs.GetInt("Guide");
             //  引导顺序
             if (guide == Guide.None)
                 guide = Guide.TrainingCourse;

@@ -6,15 +6,11 @@ public class ScreenFit : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float designScreen = 1334f / 750;
-        float realyScreen = 0f;
-        float w = 0;
-        float h = 0;
+        float designScreen = 1334f / 750f;
+        float w = Screen.width;
+        float h = Screen.height;
+        float realyScreen = w / h;
         float result = 0;
-        w = Screen.width;
-        h = Screen.height;
-        designScreen = 1334f / 750f;
-        realyScreen = w / h;
         // Design aspect is 1334/750 ≈ 1.779. On a narrower screen, such as 4:3 ≈ 1.333, result > 0
         // and the scaler matches width, so nothing is cropped horizontally. Otherwise it matches
         // height.
@@ -22,7 +18,7 @@ public class ScreenFit : MonoBehaviour
         {
             result = designScreen / realyScreen;
         }
-        CanvasScaler scaler = this.transform.GetComponent<CanvasScaler>();
+        CanvasScaler scaler = GetComponent<CanvasScaler>();
         if (result == 0) {
             scaler.matchWidthOrHeight = 1f;
         }

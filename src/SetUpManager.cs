@@ -11,8 +11,7 @@ public class SetUpManager : MonoBehaviour
     {
         // Quality 0 means high and 1 means low. An unset key returns 0, so the label reads "高" by
         // default.
-        int a = PlayerPrefs.GetInt("Quality");
-        if (a == 0)
+        if (PlayerPrefs.GetInt("Quality") == 0)
         {
             quality.GetComponentInChildren<Text>().text = "高";
         }

@@ -27,7 +27,7 @@ public class StartPageManager : MonoBehaviour
             KBEngine.KBEngineApp.app.serverVersion != string.Empty && 
             KBEngine.KBEngineApp.app.serverVersion != KBEngine.KBEngineApp.app.clientVersion)
         {
-            warn.gameObject.SetActive(true);
+            warn.SetActive(true);
 
             warnText.text = "客户端引擎版本不匹配,请下载最新版本";
 
@@ -38,7 +38,7 @@ public class StartPageManager : MonoBehaviour
             KBEngine.KBEngineApp.app.serverScriptVersion != string.Empty &&
             KBEngine.KBEngineApp.app.serverScriptVersion != KBEngine.KBEngineApp.app.clientScriptVersion)
         {
-            warn.gameObject.SetActive(true);
+            warn.SetActive(true);
 
             warnText.text = "客户端版本不匹配，请下载最新版本";
 

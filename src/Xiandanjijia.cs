@@ -10,8 +10,7 @@ public class Xiandanjijia : HeroCommon
         // Muzzle 0 fires while freedNumber is below 3 and muzzle 1 from 3 on, so normal_muzzles
         // needs at least two entries.
         GameObject go = Instantiate(bullet, normal_muzzles[freedNumber < 3 ? 0 : 1].position, normal_muzzles[freedNumber < 3 ? 0 : 1].rotation);
-        buttle but = go.GetComponent<buttle>();
-        but.Initialize(this, enemyTeam, attack, attackRange);
+        go.GetComponent<buttle>().Initialize(this, enemyTeam, attack, attackRange);
         sourceEffect.AttackSourceEffect();
     }
 }

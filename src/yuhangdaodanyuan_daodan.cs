@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class yuhangdaodanyuan_daodan : Arms {
 
@@ -90,7 +89,6 @@ public class yuhangdaodanyuan_daodan : Arms {
         Destroy(yanwei);
         _audio.clip = exploseClip;
         _audio.Play();
-        List<Transform> tar = new List<Transform>();
         // Damage is centred on the aimed point, not on where the missile actually landed, and
         // every enemy within damageRange is hit once.
         for (int i = 0; i < GameManager.heroDic[enemyTeam].Count; i++)
