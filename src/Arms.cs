@@ -121,15 +121,15 @@ public class Arms : MonoBehaviour
 
         // Height is dropped from the projectile's position, so enemies are assumed to lie at y =
         // 0.
-        Vector3 nextPosition2 = new Vector3(nextPosition.x, 0, nextPosition.z);
+        Vector3 nextGroundPosition = new Vector3(nextPosition.x, 0, nextPosition.z);
 
         for (int i = 0; i < GameManager.heroDic[enemyTeam].Count; i++)
         {
             // The first enemy within triggerSize is chosen, and then any closer one replaces it.
             // The closer check does not apply triggerSize, since the current candidate is already
             // inside it.
-            if (enemy== null && Vector3.Distance(nextPosition2, GameManager.heroDic[enemyTeam][i].position) <= triggerSize||
-                enemy!=null && Vector3.Distance(nextPosition2,GameManager.heroDic[enemyTeam][i].position) < Vector3.Distance(enemy.position, nextPosition2))
+            if (enemy== null && Vector3.Distance(nextGroundPosition, GameManager.heroDic[enemyTeam][i].position) <= triggerSize||
+                enemy!=null && Vector3.Distance(nextGroundPosition,GameManager.heroDic[enemyTeam][i].position) < Vector3.Distance(enemy.position, nextGroundPosition))
             {
                 enemy = GameManager.heroDic[enemyTeam][i];
             }

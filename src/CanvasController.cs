@@ -163,12 +163,12 @@ public class CanvasController : MonoBehaviour, IPointerClickHandler
         eventPanel(eventData.pointerEnter);
     }
 
-    void AudioSoundSwitch(Image image, bool b)
+    void AudioSoundSwitch(Image image, bool isOff)
     {
         // True shows greenAndRed[1] with "关闭"; false shows greenAndRed[0] with "开启". The array
         // must hold at least two sprites.
-        image.sprite = b ? greenAndRed[1] : greenAndRed[0];
-        image.GetComponentInChildren<Text>().text = b ? "关闭" : "开启";
+        image.sprite = isOff ? greenAndRed[1] : greenAndRed[0];
+        image.GetComponentInChildren<Text>().text = isOff ? "关闭" : "开启";
     }
 
     // 通用的声音 

@@ -302,9 +302,9 @@ public abstract class HeroCommon : MonoBehaviour {
             ActiveMovePosition(1, autoSpeed);
         }
     }
-    protected virtual void ActiveMovePosition(int integer, float velocity)
+    protected virtual void ActiveMovePosition(int moveState, float velocity)
     {
-        anim.SetInteger("Move", integer);
+        anim.SetInteger("Move", moveState);
         transform.LookAt(targetPoint);
         FDVector3 movingVector = Tools.Multiply(Tools.Multiply(Tools.ToFDVector(transform.forward), velocity), LockStepManager.deltaTime);
         MoveLerp(Tools.ToVector(movingVector));
@@ -629,9 +629,9 @@ public abstract class HeroCommon : MonoBehaviour {
     /// </summary>
     void DeathEffect()
     {
-        GameObject v = Instantiate(Resources.Load("Hero/DeathEffect") as GameObject);
-        v.transform.position = new Vector3(transform.position.x, 2.5f, transform.position.z);
-        Destroy(v, 2f);
+        GameObject deathEffect = Instantiate(Resources.Load("Hero/DeathEffect") as GameObject);
+        deathEffect.transform.position = new Vector3(transform.position.x, 2.5f, transform.position.z);
+        Destroy(deathEffect, 2f);
     }
     /// <summary>
     /// 收到带位移的Effect
@@ -733,7 +733,7 @@ public abstract class HeroCommon : MonoBehaviour {
         {
             return;
         }
-        bool fd = true;
+        bool allExpired = true;
         for (int i = 0; i < statusSkills.Count; i++)
         {
             statusSkills[i].timer += LockStepManager.deltaTime;
@@ -782,11 +782,11 @@ public abstract class HeroCommon : MonoBehaviour {
                     anim.speed = 0;
                     dizzinessEffect.SetActive(true);
                 }
-                fd = false;
+                allExpired = false;
             }
         }
         // Status returns to None only when no remaining effect is still running this tick.
-        if (fd)
+        if (allExpired)
         {
             status = HeroStatus.None;
         }

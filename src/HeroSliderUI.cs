@@ -22,7 +22,7 @@ public class HeroSliderUI : MonoBehaviour
 
     Color[] currentColor;
 
-    float t;
+    float flashTimer;
     bool isLocal;
 
     public Image attackStatus;
@@ -50,16 +50,16 @@ public class HeroSliderUI : MonoBehaviour
 
     void Update()
     {
-        // t counts seconds since the last HpFlashing. The flash image fades from changeColor to
-        // clear over one second, because Lerp clamps t at 1.
-        t += Time.deltaTime;
+        // flashTimer counts seconds since the last HpFlashing. The flash image fades from
+        // changeColor to clear over one second, because Lerp clamps flashTimer at 1.
+        flashTimer += Time.deltaTime;
         if (healthSlider != null && _target != null)
         {
             // Fraction of health left: 30 of 120 gives 0.25.
             healthSlider.value = (float)_target.hp / _target.hpTotal;
 
             // fill is set in InitColor, so InitColor must run before the first Update.
-            fill[1].color = Color.Lerp(changeColor, Color.clear, t);
+            fill[1].color = Color.Lerp(changeColor, Color.clear, flashTimer);
         }
 
         if (_target == null)
@@ -92,7 +92,7 @@ public class HeroSliderUI : MonoBehaviour
 
     public void HpFlashing()
     {
-        t = 0;
+        flashTimer = 0;
     }
 
     public void InitColor(bool isLocal)

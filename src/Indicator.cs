@@ -20,23 +20,23 @@ public class Indicator : MonoBehaviour
     /// <summary>
     /// 线速朝向预判和箭头朝向
     /// </summary>
-    public void LineLook(Vector3 vect1, Vector3 vect2, float scale)
+    public void LineLook(Vector3 start, Vector3 end, float scale)
     {
-        line.position = vect1;
+        line.position = start;
 
-        line.forward = vect2 - line.position;
+        line.forward = end - line.position;
 
         // Keeps only the yaw; the fixed 90° pitch and roll lay the line flat on the ground.
         line.rotation = Quaternion.Euler(90, line.eulerAngles.y, 90);
 
 
 
-        float value = Vector3.Distance(vect2, line.position);
+        float value = Vector3.Distance(end, line.position);
         line.localScale = new Vector3(value, line.localScale.y, line.localScale.z);
         // Texture tiling follows the length, so a 6-unit line repeats the pattern 6 times.
         lineMaterial.mainTextureScale = new Vector2(value, 1);
 
-        CircleUpdate(scale, vect2);
+        CircleUpdate(scale, end);
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ public class Inter : MonoBehaviour
 
     public AudioClip laudClip;
     public Sprite[] markSprites;
-    bool b = false;
+    bool isOpen = false;
 
     //0  加油  1  哭脸
     public Transform[] expressions;
@@ -46,9 +46,9 @@ public class Inter : MonoBehaviour
     public void DropDown()
     {
         // Toggles the emote list open or closed and swaps the button sprite to match.
-        b = !b;
-        dropdown.GetComponent<Image>().sprite = b? dropDownSrite[1] : dropDownSrite[0];
-        dropdown.transform.GetChild(0).gameObject.SetActive(b);
+        isOpen = !isOpen;
+        dropdown.GetComponent<Image>().sprite = isOpen? dropDownSrite[1] : dropDownSrite[0];
+        dropdown.transform.GetChild(0).gameObject.SetActive(isOpen);
     }
 
     private void OnDestroy()

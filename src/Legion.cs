@@ -101,11 +101,11 @@ public class Legion : MonoBehaviour
     /// <summary>
     /// 单个英雄图标点击
     /// </summary>
-    /// <param name="eventData"></param>
-    public void HeroClick(GameObject eventData)
+    /// <param name="heroIcon"></param>
+    public void HeroClick(GameObject heroIcon)
     {
         //由sprite的name得到id
-        int id = int.Parse(eventData.transform.GetChild(0).GetComponent<Image>().sprite.name.Split('_')[3]);
+        int id = int.Parse(heroIcon.transform.GetChild(0).GetComponent<Image>().sprite.name.Split('_')[3]);
 
         // 显示英雄属性面板
         heroInfo.SetActive(true);

@@ -14,9 +14,9 @@ public class Xuanzhuanzhuzhu : HeroCommon
         }
     }
 
-    protected override void ActiveMovePosition(int integer, float velocity)
+    protected override void ActiveMovePosition(int moveState, float velocity)
     {
         // The passed velocity is ignored. With autoSpeed 10 the move runs at 20.
-        base.ActiveMovePosition(integer, autoSpeed * 2);
+        base.ActiveMovePosition(moveState, autoSpeed * 2);
     }
 }

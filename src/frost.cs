@@ -15,12 +15,12 @@ public class frost : Arms
     void Normal_Trigger()
     {
         Transform enemy = null;
-        Vector3 nextPosition2 = new Vector3(nextPosition.x, 0, nextPosition.z);
+        Vector3 nextGroundPosition = new Vector3(nextPosition.x, 0, nextPosition.z);
 
         for (int i = 0; i < GameManager.heroDic[enemyTeam].Count; i++)
         {
-            if (enemy == null && Vector3.Distance(nextPosition2, GameManager.heroDic[enemyTeam][i].position) <= triggerSize ||
-                enemy != null && Vector3.Distance(nextPosition2, GameManager.heroDic[enemyTeam][i].position) < Vector3.Distance(enemy.position, nextPosition2))
+            if (enemy == null && Vector3.Distance(nextGroundPosition, GameManager.heroDic[enemyTeam][i].position) <= triggerSize ||
+                enemy != null && Vector3.Distance(nextGroundPosition, GameManager.heroDic[enemyTeam][i].position) < Vector3.Distance(enemy.position, nextGroundPosition))
             {
                 enemy = GameManager.heroDic[enemyTeam][i];
             }

@@ -12,7 +12,7 @@ public class xiaoming_Attack : Arms
         // every new enemy in range, which can hit the same enemy twice on the same frame.
         base.TestCollision();
 
-        Vector3 nextPosition2 = new Vector3(nextPosition.x, 0, nextPosition.z);
+        Vector3 nextGroundPosition = new Vector3(nextPosition.x, 0, nextPosition.z);
 
         for (int i = 0; i < GameManager.heroDic[enemyTeam].Count; i++)
         {
@@ -21,7 +21,7 @@ public class xiaoming_Attack : Arms
 
                 continue;
             }
-            if (Vector3.Distance(nextPosition2, GameManager.heroDic[enemyTeam][i].position) <= triggerSize)
+            if (Vector3.Distance(nextGroundPosition, GameManager.heroDic[enemyTeam][i].position) <= triggerSize)
             {
                 enemyTrigger.Add(GameManager.heroDic[enemyTeam][i]);
 
