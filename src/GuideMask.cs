@@ -28,9 +28,8 @@ public class GuideMask : MonoBehaviour, IPointerClickHandler
         Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
         target.rectTransform.GetWorldCorners(corners);
         diameter = Vector2.Distance(WordToCanvasPos(canvas, corners[0]), WordToCanvasPos(canvas, corners[2])) / 2;//从左下到右上的距离的一半。
-        float centerX, centerY;
-        centerX = corners[0].x + (corners[3].x - corners[0].x) / 2;
-        centerY = corners[0].y + (corners[1].y - corners[0].y) / 2;
+        float centerX = corners[0].x + (corners[3].x - corners[0].x) / 2;
+        float centerY = corners[0].y + (corners[1].y - corners[0].y) / 2;
         Vector3 worldPoint = new Vector3(centerX, centerY, 0);
         Vector2 temp = Vector2.zero;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, worldPoint, canvas.GetComponent<Camera>(), out temp);
